@@ -435,6 +435,13 @@ namespace Dravidor.Business
         System.Collections.Generic.IEnumerator<IHasCategory> GetEnumerator();
     }
 
+    /// <summary>
+    /// The type of IHasCategory.CategorySort.
+    /// </summary>
+    public enum CategorySort
+    {
+    }
+
     public interface IHasCategory
     {
         string Category { get; }
@@ -497,6 +504,13 @@ namespace Dravidor.Business
 
         event System.EventHandler FilterChanging;
         event System.EventHandler FilterChanged;
+    }
+
+    /// <summary>
+    /// Implemented by FlagsDictionary&lt;T&gt;, whatever its key type.
+    /// </summary>
+    public interface IFlagsDictionary
+    {
     }
 
     public interface IFriendlyName
