@@ -27,8 +27,7 @@ namespace Dravidor.Business
         }
 
         /// <summary>
-        /// A plain difference within RADIAN_TOLERANCE. Angles are not wrapped, so 0 and 2π compare
-        /// unequal.
+        /// Within RADIAN_TOLERANCE as angles. Angles are wrapped, so 0 and 2π compare equal.
         /// </summary>
         public static bool IsEqualToRadians(this double value, double radians)
         {

@@ -321,7 +321,7 @@ namespace Dravidor.Business
         public static bool IsEqualToRadians(double radians1, double radians2)
         {
 
-            return IsEqualTo(radians1, radians2, GeometryHelper.RADIAN_TOLERANCE);
+            return IsEqualToRadians(radians1, radians2, GeometryHelper.RADIAN_TOLERANCE);
         }
 
         /// <param name="radians1"></param>
@@ -330,8 +330,7 @@ namespace Dravidor.Business
         public static bool IsEqualToRadians(double radians1, double radians2, double tolerance)
         {
 
-            // Unlike the two-argument overload, this one wraps the angles, so 0 and 2π compare
-            // equal.
+            // The angles are wrapped, so 0 and 2π compare equal.
             return Math.Abs(RadiansCompare(radians1, radians2, tolerance)) <= tolerance;
         }
 

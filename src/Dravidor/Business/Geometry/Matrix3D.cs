@@ -186,16 +186,14 @@ namespace Dravidor.Business.Geometry {
         /// </summary>
         public Vector3D Translation {
             get { 
-                // This reads row 3, the bottom row, while the point constructor and Inverse keep
-                // the translation in column 3, so this property and the column do not refer to the
-                // same entries.
-                return new Vector3D(m_values[3, 0], m_values[3, 1], m_values[3, 2]); 
+                // Column 3 holds the translation, as the point constructor and Inverse keep it.
+                return new Vector3D(m_values[0, 3], m_values[1, 3], m_values[2, 3]); 
             }
             set {
-                m_values[3, 0] = (double)value.X;
-                m_values[3, 1] = (double)value.Y;
-                m_values[3, 2] = (double)value.Z;
-                // Setting row 3 also forces the corner back to 1.
+                m_values[0, 3] = (double)value.X;
+                m_values[1, 3] = (double)value.Y;
+                m_values[2, 3] = (double)value.Z;
+                // Setting the translation also forces the corner back to 1.
                 m_values[3, 3] = 1;
             }
         }

@@ -870,7 +870,7 @@ namespace Dravidor.Business.Geometry
         /// <summary>
         /// Selects arbitray Y and Z axes to match this vector.
         /// </summary>
-        public void ChooseYZaxis(Vector3D yAxis, Vector3D zAxis)
+        public void ChooseYZaxis(out Vector3D yAxis, out Vector3D zAxis)
         {
             Vector3D xAxis = GetNormal();
 
