@@ -45,17 +45,16 @@ namespace System
 		/// </remarks>
 		public static string Substring(this string value, string splitValue)
 		{
-			// Only the first occurrence is used, and the skip of i + 1 assumes a one-character
-			// splitValue; a longer one would leave its tail in the result.
+			// Only the first occurrence is used, and the whole of splitValue is skipped.
 			int i = value.IndexOf(splitValue);
 			if (i >= 0)
 			{
-				// A match on the last character returns everything before it, because there is
+				// A match that ends the string returns everything before it, because there is
 				// nothing after it to return.
-				if (i == value.Length - 1)
+				if (i == value.Length - splitValue.Length)
 					// We found splitValue at the end of the string...
-					return value.Substring(0, value.Length - 1);
-				return value.Substring(i + 1);
+					return value.Substring(0, i);
+				return value.Substring(i + splitValue.Length);
 			}
 			return value;
 		}

@@ -168,11 +168,13 @@ namespace Dravidor.Business
 						if (c == 'z' || c == 'Z') break;
 						
 						// Runs through the letters at this number before the number is
-						// incremented; c is not reset to 'A' or 'a' between numbers.
-						c++;
+						// incremented.
+						c = IncrementChar(c, lettersToOmit);
 					}
 
 					number++;
+					// The next number starts again at the first letter.
+					c = char.IsUpper(c) ? 'A' : 'a';
 				}
 
 				return nextNumber;
