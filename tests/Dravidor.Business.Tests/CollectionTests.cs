@@ -199,6 +199,22 @@ namespace Dravidor.Business.Tests
             Assert.Equal("Zed Jones", list[0].ToString());
         }
 
+        [Fact]
+        public void SortsThroughTheFilteredListReachTheSortableList()
+        {
+            FilterableBindingList<Person> list = FilterFactory.GetSortedFilter(NewPeople());
+            SortableBindingList<Person> sortable = (SortableBindingList<Person>)list.SourceList;
+            int sortChanges = 0;
+            sortable.SortChanged += (s, e) => sortChanges++;
+
+            list.ApplySort(TypeDescriptor.GetProperties(typeof(Person))["LastName"], ListSortDirection.Descending);
+            Assert.Equal("Bob Smythe", list[0].ToString());
+            Assert.True(list.IsSorted);
+            list.RemoveSort();
+            Assert.Equal("Ann Smith", list[0].ToString());
+            Assert.Equal(2, sortChanges);
+        }
+
         [Theory]
         [InlineData("ann", "Sam Annand, Anne Brown, Ann Smith, Annie Smythe")]
         [InlineData("ann an", "Sam Annand, Anne Brown, Ann Smith, Annie Smythe")]

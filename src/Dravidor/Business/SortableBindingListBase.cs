@@ -9,6 +9,10 @@ namespace Dravidor.Business
 	/// <summary>
 	/// Presents a list as a binding list that sorts by a property of its items.
 	/// </summary>
+	/// <remarks>
+	/// IBindingList is implemented again so that its ApplySort and RemoveSort reach the virtual
+	/// methods below, and a subclass sees sorts asked for through the interface too.
+	/// </remarks>
 	/// <typeparam name="T">The type of the stored items.</typeparam>
 	public class SortableBindingListBase<T> : BindingList<T>, IBindingList
 	{
