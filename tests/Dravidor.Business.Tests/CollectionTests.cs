@@ -265,6 +265,9 @@ namespace Dravidor.Business.Tests
             Assert.Equal("Annie Smythe, Anna Smart", Names(list));
             Assert.Equal(1, list.IndexOf(source.Last()));
             Assert.Equal(5, source.Count);
+
+            source.Insert(0, new Person("Zoe", "Zane"));
+            Assert.Equal("Annie Smythe, Anna Smart, Zoe Zane", Names(list));
         }
 
         [Fact]

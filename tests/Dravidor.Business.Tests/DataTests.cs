@@ -92,6 +92,11 @@ namespace Dravidor.Business.Tests
             foreach (DataColumn column in table.Columns) column.SetIsVisible(false);
             table.Sort();
             Assert.Equal(new[] { 40, 35, 30 }, table.Rows.Cast<DataRow>().Select(r => (int)r["Age"]));
+
+            table.AcceptChanges();
+            table.Rows[1].Delete();
+            table.Sort("Age");
+            Assert.Equal(new[] { 30, 40 }, table.Rows.Cast<DataRow>().Select(r => (int)r["Age"]));
         }
 
         private enum Colour
@@ -132,6 +137,7 @@ namespace Dravidor.Business.Tests
         [InlineData("display,VALUE\nOne,1\nTwo,2", "1=One,2=Two")]
         [InlineData("Code,Name\n1,One\n2,Two", "1=One,2=Two")]
         [InlineData("Code\n1\n2", "1=1,2=2")]
+        [InlineData("Name,Value\nOne,1\nTwo,2", "1=One,2=Two")]
         public void PickListsFromCsvFindTheirColumns(string text, string expected)
         {
             using (TempFolder folder = new TempFolder())

@@ -129,6 +129,7 @@ namespace Dravidor.Business.Tests
             Assert.True(new Vector3D(2, 0, 0).IsParallelTo(new Vector3D(-1, 0, 0)));
             Assert.False(new Vector3D(1, 0, 0).IsParallelTo(new Vector3D(1, 1e-4, 0)));
             Assert.Equal(new Vector3D(1, 2, 3), new Vector3D(1 + 1e-11, 2, 3));
+            Assert.Contains(new Vector3D(0.1 + 0.2, 0, 0), new HashSet<Vector3D> { new Vector3D(0.3, 0, 0) });
             Assert.Equal(PI / 4, new Vector3D(1, 0, 1).AngleToXYPlane(), 12);
             Assert.Equal(3 * PI / 2, new Vector3D(0, -1, 5).XYangle(), 12);
             zero.Normalise();
@@ -224,6 +225,7 @@ namespace Dravidor.Business.Tests
             Assert.Equal(new Vector3D(2, 2, 2), scale.ScaleFactors);
             scale.ScaleFactors = new Vector3D(6, 0, 0);
             Assert.Equal(new Vector3D(6, 2, 2), scale.ScaleFactors);
+            Assert.Equal(new Vector3D(1, 1, 1), Matrix3D.Rotate(PI / 2, Matrix3D.Z).ScaleFactors);
         }
 
         [Fact]
@@ -261,6 +263,9 @@ namespace Dravidor.Business.Tests
             AssertPoint(-1, 2, 3, Transform(3, 2, 3, mirror));
             AssertPoint(1, 7, 7, Transform(1, 7, 7, mirror));
             Assert.Equal(-1.0, mirror.Determinant, 12);
+            Matrix3D slanted = Matrix3D.Mirror(Point3D.Origin, Vector3D.XAxis, new Vector3D(1, 1, 0));
+            AssertPoint(1, 1, 0, Transform(1, 1, 0, slanted));
+            AssertPoint(0, 0, -3, Transform(0, 0, 3, slanted));
 
             AssertPoint(1, 2, 0, Transform(2, 1, 0, Matrix3D.Rotate(PI / 2, Matrix3D.Z, new Point3D(1, 1, 0))));
             AssertPoint(0, 1, 1, Transform(1, 0, 1, Matrix3D.Rotate(PI / 2, Vector3D.ZAxis, Point3D.Origin)));
@@ -333,6 +338,8 @@ namespace Dravidor.Business.Tests
             Plane3D up = new Plane3D(Point3D.Origin, Vector3D.ZAxis);
             Plane3D down = new Plane3D(new Point3D(0, 0, 3), -Vector3D.ZAxis);
             Assert.Equal(0.0, up.AngleTo(down), 12);
+            Plane3D sloped = new Plane3D(Point3D.Origin, new Vector3D(1, 0, 2));
+            Assert.Equal(0.0, sloped.AngleTo(sloped), 12);
             Assert.True(up.DistanceTo(down, out distance));
             Assert.Equal(3.0, distance, 12);
             Assert.Equal(-Vector3D.ZAxis, new Plane3D(Point3D.Origin, new Point3D(1, 0, 0), new Point3D(0, 1, 0)).Normal);

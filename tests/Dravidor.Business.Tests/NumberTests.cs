@@ -98,7 +98,8 @@ namespace Dravidor.Business.Tests
             Assert.True(items[0].Equals(items[1]));
 
             Assert.True(new MultiValueSortItem("x", 1, 2).CompareTo(new MultiValueSortItem("x", 1)) > 0);
-            Assert.Equal(0, new MultiValueSortItem("x", 1).CompareTo(new MultiValueSortItem("x", 1, 2)));
+            Assert.True(new MultiValueSortItem("x", 1).CompareTo(new MultiValueSortItem("x", 1, 2)) < 0);
+            Assert.Equal(0, new MultiValueSortItem("x", 1).CompareTo(new MultiValueSortItem("x", 1)));
             Assert.True(new MultiValueSortItem("x", 1).Equals(new MultiValueSortItem("x", 2)));
         }
     }

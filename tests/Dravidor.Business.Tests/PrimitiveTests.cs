@@ -21,6 +21,14 @@ namespace Dravidor.Business.Tests
         Large = 2,
     }
 
+    public enum Shift
+    {
+        None = 0,
+        Early = 1,
+        Late = 2,
+        Any = -1,
+    }
+
     public class PrimitiveTests
     {
         [Fact]
@@ -139,6 +147,10 @@ namespace Dravidor.Business.Tests
             Assert.Empty(sizes.ExclusiveFlags);
 
             Assert.Throws<InvalidCastException>(() => FlagsDictionaryFactory.NewByteFlagsDictionary<Access>(a => a.ToString()));
+
+            IntFlagsDictionary shifts = FlagsDictionaryFactory.NewIntFlagsDictionary<Shift>(s => s.ToString(), Shift.Any);
+            Assert.Equal(new[] { -1, 1, 2 }, shifts.Keys.ToArray());
+            Assert.Equal(new[] { -1 }, shifts.ExclusiveFlags);
         }
     }
 }

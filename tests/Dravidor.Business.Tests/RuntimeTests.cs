@@ -118,6 +118,15 @@ namespace Dravidor.Business.Tests
                 Assert.Equal(probe, loaded.Location);
                 Assert.NotNull(loaded.GetType("Probe"));
                 Assert.Throws<FileNotFoundException>(() => Assembly.Load("Dravidor.Business.Nowhere"));
+
+                string other = Path.Combine(folder.Path, "other", "Dravidor.Business.Elsewhere.dll");
+                Directory.CreateDirectory(Path.GetDirectoryName(other));
+                builder = new PersistedAssemblyBuilder(new AssemblyName("Dravidor.Business.Elsewhere"), typeof(object).Assembly);
+                builder.DefineDynamicModule("Elsewhere").DefineType("Probe", TypeAttributes.Public).CreateType();
+                builder.Save(other);
+                Assembly elsewhere = new AssemblyLoadContext("Elsewhere").LoadFromAssemblyPath(other);
+                Assert.Same(elsewhere, Assembly.Load(elsewhere.FullName));
+                Assert.Same(elsewhere, Assembly.Load(elsewhere.FullName));
             }
         }
 

@@ -139,7 +139,9 @@ namespace Dravidor.Business
             if (valueColumn == null) valueColumn = dataColumns[0];
             if (displayColumn == null)
             {
-                if (dataColumns.Count > 1) displayColumn = dataColumns[1];
+                // The display is the other of the first two columns, so a Value column in second
+                // place takes its display from the first.
+                if (dataColumns.Count > 1) displayColumn = dataColumns[valueColumn.Ordinal == 1 ? 0 : 1];
             }
 
             foreach (DataRow row in table.Rows)

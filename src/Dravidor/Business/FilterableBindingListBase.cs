@@ -983,6 +983,12 @@ namespace Dravidor.Business
                     case ListChangedType.ItemAdded:
                         // The new item is appended to the view without testing the filter. It
                         // stays visible, at the last view position, until the filter runs again.
+                        // Entries at or after an insert position move up by one.
+                        foreach (ListItem item in m_filterIndexes)
+                        {
+                            if (item.BaseIndex >= e.NewIndex)
+                                item.BaseIndex++;
+                        }
                         m_filterIndexes.Add(new ListItem(e.NewIndex));
                         filteredIndex = m_filterIndexes.Count - 1;
                         OnListChanged(new ListChangedEventArgs(e.ListChangedType, filteredIndex));

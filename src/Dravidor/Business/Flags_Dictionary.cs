@@ -16,10 +16,8 @@ namespace Dravidor.Business
         public void AddEnumValueAndFriendlyName<E>(E enumValue, Func<E, string> getFriendlyName)
            where E : struct, IConvertible
         {
-            ulong val = Convert.ToUInt64(enumValue);
-            // Zero values are skipped. Convert.ToUInt64 throws OverflowException for a negative
-            // enum value.
-            if (val == 0)
+            // Zero values are skipped; negative ones, such as an all-bits member, are kept.
+            if (enumValue.Equals(default(E)))
                 return;
             string friendlyName = getFriendlyName(enumValue);
             // The cast unboxes, so it succeeds only when E's underlying type is exactly T, e.g. a

@@ -141,9 +141,9 @@ namespace Dravidor.Business
             // Since we are using CONTAINS below, we have to use CONTAINS here, instead of EXISTS below
             if (!obj.Contains(oldTag)) return false;
 
-            // LINQ Contains is ordinal here. If newTag is already present exactly, the old tag is
-            // dropped instead of being duplicated.
-            Boolean alreadyContainsNew = tagItems.Contains(newTag);
+            // The check is ordinal. If newTag is already present exactly, apart from the tags being
+            // replaced, the old tag is dropped instead of being duplicated.
+            Boolean alreadyContainsNew = tagItems.Any(t => t == newTag && !s_comparer.Equals(t, oldTag));
             foreach (String tag in tagItems)
             {
                 // Every case-insensitive match of oldTag is replaced in its original position.

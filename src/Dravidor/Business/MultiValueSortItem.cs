@@ -71,7 +71,7 @@ namespace Dravidor.Business
             for (Int32 i = 0; i < this.SortValues.Length; i++)
             {
                 // When this item has more sort values, it sorts after: (x,1,2) > (x,1). When it
-                // has fewer, the loop ends and gives 0: (x,1) compared with (x,1,2).
+                // has fewer, it sorts before: (x,1) < (x,1,2).
                 if (otherValues.Length <= i) return 1; // We must return 1 here, as we have checked values up to otherValues.Length; anything more than this is potentially different
 
                 IComparable sortValue = this.SortValues[i];
@@ -81,7 +81,7 @@ namespace Dravidor.Business
                 if (ret != 0) return ret;
             }
 
-            return 0;
+            return otherValues.Length > this.SortValues.Length ? -1 : 0;
         }
         #endregion
 

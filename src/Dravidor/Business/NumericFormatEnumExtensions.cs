@@ -40,8 +40,8 @@ namespace Dravidor.Business
 		///</summary>
 		public static DisplayValueItems GetDecimalList()
 		{
-			// Note that the decimal list holds the "D" integer formats and the integer list below
-			// holds currency, number and percent.
+			// Note that these are the formats left out: the decimal list leaves out the "D" integer
+			// formats and the integer list below leaves out currency, number and percent.
 			NumericFormatEnum[] values = { 
 				NumericFormatEnum.IntegerRegion,
 				NumericFormatEnum.Integer1,

@@ -26,8 +26,11 @@ namespace Dravidor.Business
             String sourceName = args.Name;
             // Re-entry guard. Assembly.Load below can raise AssemblyResolve again for the same
             // name, which then returns null instead of recursing.
-            if (s_recurs.Contains(sourceName)) return null;
-            s_recurs.Add(sourceName);
+            lock (s_recurs)
+            {
+                if (s_recurs.Contains(sourceName)) return null;
+                s_recurs.Add(sourceName);
+            }
             Assembly MyAssembly, objExecutingAssemblies;
 
             Assembly[] referencedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
@@ -35,8 +38,13 @@ namespace Dravidor.Business
 
             foreach (Assembly asm in referencedAssemblies)
             {
-                // An assembly already loaded under the exact full name is returned as is.
-                if (asm.FullName == sourceName) return asm;
+                // An assembly already loaded under the exact full name is returned as is, and the
+                // name is released so a later request for it is answered again.
+                if (asm.FullName == sourceName)
+                {
+                    lock (s_recurs) s_recurs.Remove(sourceName);
+                    return asm;
+                }
             }
 
             MyAssembly = null;
@@ -74,7 +82,7 @@ namespace Dravidor.Business
             }
 
             // On this path the name is removed, so a later request for it is tried again.
-            s_recurs.Remove(args.Name);
+            lock (s_recurs) s_recurs.Remove(args.Name);
 
             return MyAssembly;
         }

@@ -87,8 +87,8 @@ namespace Dravidor.Business
         {
             if (sortValueItem == null) return false;
 
-            // Equality uses the sort key, so "a1" and "a01" are Equal. GetHashCode below uses
-            // Value instead.
+            // Equality uses the sort key, so "a1" and "a01" are Equal. GetHashCode below uses the
+            // sort key too.
             return SortValue == sortValueItem.SortValue;
         }
 
@@ -100,7 +100,7 @@ namespace Dravidor.Business
 
         public override Int32 GetHashCode()
         {
-            return Value.GetHashCode();
+            return SortValue.GetHashCode();
         }
 
         #endregion

@@ -75,7 +75,8 @@ namespace System.Data
 
 			int columnCount = dataTable.Columns.Count;
 
-			for (int i = 0; i < dataTable.Rows.Count; i++)
+			// Select leaves out deleted rows, so only the rows it returns are copied.
+			for (int i = 0; i < rows.Length; i++)
 			{
 				object[] rowValues = new object[columnCount];
 

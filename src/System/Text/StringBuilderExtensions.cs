@@ -89,6 +89,8 @@ namespace System.Text
 		/// <param name="value">The value.</param>
 		public static void AppendCommaSpaceIfStringBuilderIsNotEmptyAndValue(this StringBuilder builder, string value)
 		{
+			if (string.IsNullOrEmpty(value))
+				return;
 			builder.Append(", ", value);
 		}
 
@@ -99,6 +101,8 @@ namespace System.Text
 		/// <param name="value">The value.</param>
 		public static void AppendEmDashIfStringBuilderIsNotEmptyAndValue(this StringBuilder builder, string value)
 		{
+			if (string.IsNullOrEmpty(value))
+				return;
 			builder.Append("—", value);
 		}
 
@@ -109,6 +113,8 @@ namespace System.Text
 		/// <param name="value">The value.</param>
 		public static void AppendSpaceDashSpaceIfStringBuilderIsNotEmptyAndValue(this StringBuilder builder, string value)
 		{
+			if (string.IsNullOrEmpty(value))
+				return;
 			builder.Append(" - ", value);
 		}
 	}

@@ -202,7 +202,7 @@ namespace Dravidor.Business.Geometry {
         /// Gets or sets the factors for scaling X, Y and Z.
         /// </summary>
         public Vector3D ScaleFactors {
-            get { return new Vector3D(m_values[0, 0], m_values[1, 1], m_values[2, 2]); }
+            get { return new Vector3D(Axis(0).Length, Axis(1).Length, Axis(2).Length); }
             set {
                 // A zero factor means leave that axis unchanged, and an axis of zero length is
                 // skipped, so no division by zero occurs.
@@ -762,6 +762,9 @@ namespace Dravidor.Business.Geometry {
         /// <returns>A new transformation matrix.</returns>
         public static Matrix3D Mirror(Point3D origin, Vector3D xAxis, Vector3D yAxis) {
             Vector3D zAxis = xAxis.CrossProduct(yAxis);
+            // Ucs does not make the axes perpendicular, so Y is taken again at right angles to X
+            // within the same plane.
+            yAxis = zAxis.CrossProduct(xAxis);
             Matrix3D worldToUcs = Matrix3D.WcsToUcs(origin, xAxis, yAxis, zAxis);
             Matrix3D ucsToWorld = Matrix3D.UcsToWcs(origin, xAxis, yAxis, zAxis);
             

@@ -120,8 +120,8 @@ namespace Dravidor.Business.Geometry {
             double p = m_normal.X * plane.m_normal.X + m_normal.Y * plane.m_normal.Y + m_normal.Z * plane.m_normal.Z;
             
             // The absolute value folds the angle into 0 to π/2, so opposite normals count as
-            // parallel.
-            return Math.Acos(Math.Abs(p)/n);
+            // parallel. Rounding can put the ratio just above 1, so it is capped there.
+            return Math.Acos(Math.Min(1, Math.Abs(p)/n));
         }
 
         /// <summary>

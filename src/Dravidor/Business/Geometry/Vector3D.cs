@@ -720,8 +720,9 @@ namespace Dravidor.Business.Geometry
         /// </summary>
         public override int GetHashCode()
         {
-            // Components combined by XOR, so permutations such as (1,2,3) and (2,1,3) collide.
-            return X.GetHashCode() ^ Y.GetHashCode() ^ Z.GetHashCode();
+            // Components combined by XOR, so permutations such as (1,2,3) and (2,1,3) collide. They
+            // are rounded first, so rounding drift that Equals allows does not change the hash.
+            return Math.Round(X, 9).GetHashCode() ^ Math.Round(Y, 9).GetHashCode() ^ Math.Round(Z, 9).GetHashCode();
         }
 
         /// <summary>
