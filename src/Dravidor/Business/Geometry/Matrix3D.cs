@@ -87,9 +87,9 @@ namespace Dravidor.Business.Geometry {
         /// <param name="origin">The point to move this instance to.</param>
         public Matrix3D(Point3D origin) {
             SetToIdentity();
-            m_values[0, 3] = (double)origin.X;
-            m_values[1, 3] = (double)origin.Y;
-            m_values[2, 3] = (double)origin.Z;
+            m_values[0, 3] = origin.X;
+            m_values[1, 3] = origin.Y;
+            m_values[2, 3] = origin.Z;
         }
         #endregion
 
@@ -176,9 +176,9 @@ namespace Dravidor.Business.Geometry {
         /// <param name="axis">The index of the axis: Matrix3D.X, Matrix3D.Y, or Matrix3D.Z.</param>
         /// <param name="vector">The vector representing the new axis.</param>
         public void SetAxis(int axis, Vector3D vector) {
-            m_values[axis, 0] = (double)vector.X;
-            m_values[axis, 1] = (double)vector.Y;
-            m_values[axis, 2] = (double)vector.Z;
+            m_values[axis, 0] = vector.X;
+            m_values[axis, 1] = vector.Y;
+            m_values[axis, 2] = vector.Z;
         }
 
         /// <summary>
@@ -190,9 +190,9 @@ namespace Dravidor.Business.Geometry {
                 return new Vector3D(m_values[0, 3], m_values[1, 3], m_values[2, 3]); 
             }
             set {
-                m_values[0, 3] = (double)value.X;
-                m_values[1, 3] = (double)value.Y;
-                m_values[2, 3] = (double)value.Z;
+                m_values[0, 3] = value.X;
+                m_values[1, 3] = value.Y;
+                m_values[2, 3] = value.Z;
                 // Setting the translation also forces the corner back to 1.
                 m_values[3, 3] = 1;
             }
@@ -202,33 +202,33 @@ namespace Dravidor.Business.Geometry {
         /// Gets or sets the factors for scaling X, Y and Z.
         /// </summary>
         public Vector3D ScaleFactors {
-            get { return new Vector3D(Axis(0).Length, Axis(1).Length, Axis(2).Length); }
+            get { return new Vector3D(Axis(X).Length, Axis(Y).Length, Axis(Z).Length); }
             set {
                 // A zero factor means leave that axis unchanged, and an axis of zero length is
                 // skipped, so no division by zero occurs.
                 if (value.X.IsNotEqualToZero()){
-                    Vector3D x = Axis(0);
+                    Vector3D x = Axis(X);
                     if (!x.IsZeroLength) {
                         // The axis is rescaled so its length equals the factor; for example, an
                         // axis of length 2 with factor 6 is multiplied by 3.
-                        x *= (double)value.X/x.Length;
-                        SetAxis(0, x);
+                        x *= value.X/x.Length;
+                        SetAxis(X, x);
                     }
                 }
 
                 if (value.Y.IsNotEqualToZero()){
-                    Vector3D y = Axis(1);
+                    Vector3D y = Axis(Y);
                     if (!y.IsZeroLength) {
-                        y *= (double)value.Y / y.Length;
-                        SetAxis(1, y);
+                        y *= value.Y / y.Length;
+                        SetAxis(Y, y);
                     }
                 }
 
                 if (value.Z.IsNotEqualToZero()){
-                    Vector3D z = Axis(2);
+                    Vector3D z = Axis(Z);
                     if (!z.IsZeroLength) {
-                        z *= (double)value.Z/z.Length;
-                        SetAxis(2, z);
+                        z *= value.Z/z.Length;
+                        SetAxis(Z, z);
                     }
                 }
 
@@ -247,9 +247,9 @@ namespace Dravidor.Business.Geometry {
             // scalePoint stays fixed.
             Matrix3D scaledMatrix = Matrix3D.Displacement(-scalePoint);
             Matrix3D scaleMatrix  = new Matrix3D();
-            scaleMatrix.m_values[0 , 0] = (double)scale;
-            scaleMatrix.m_values[1 , 1] = (double)scale;
-            scaleMatrix.m_values[2 , 2] = (double)scale;
+            scaleMatrix.m_values[0 , 0] = scale;
+            scaleMatrix.m_values[1 , 1] = scale;
+            scaleMatrix.m_values[2 , 2] = scale;
             // For example, scale 2 about (1,0,0) sends (3,0,0) to (5,0,0), while (1,0,0) maps to
             // itself.
             scaledMatrix.PreMultiply(scaleMatrix);
@@ -526,9 +526,9 @@ namespace Dravidor.Business.Geometry {
             Vector3D unitY = yAxis.GetNormal();
             Vector3D unitZ = zAxis.GetNormal();
 
-            xform.SetAxis(0, unitX);
-            xform.SetAxis(1, unitY);
-            xform.SetAxis(2, unitZ);
+            xform.SetAxis(X, unitX);
+            xform.SetAxis(Y, unitY);
+            xform.SetAxis(Z, unitZ);
             // With unit orthogonal rows the transpose is the inverse, so the UCS-to-WCS matrix is
             // Rᵀ followed by a move of +origin. For example, origin (5,0,0) with world axes maps
             // the local point (1,0,0) to (6,0,0).
@@ -743,7 +743,7 @@ namespace Dravidor.Business.Geometry {
             Matrix3D worldToPcs = WorldToPlane(point, vector);
             // The frame's Z-Axis is the given vector, so a Z rotation in plane coordinates is a
             // rotation about that vector through the point.
-            Matrix3D rotation = Rotate(angle, 2);
+            Matrix3D rotation = Rotate(angle, Z);
             Matrix3D pcsToWorld = PlaneToWorld(point, vector);
 
             // The order is worldToPcs, then the rotation, then pcsToWorld.
