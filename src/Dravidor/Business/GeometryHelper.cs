@@ -121,14 +121,14 @@ namespace Dravidor.Business
 
             // C# % keeps the dividend's sign. -30 % 360 is -30, which becomes 330 below; 725 gives
             // 5.
-            double TempL = degrees % 360;
+            double angle = degrees % 360;
 
             // Tiny negatives within tolerance are not wrapped. Math.Abs turns them into tiny
             // positives, so -1e-12 gives 1e-12 rather than nearly 360.
-            if (TempL < -RADIAN_TOLERANCE) 
-                TempL += 360;
+            if (angle < -RADIAN_TOLERANCE) 
+                angle += 360;
 
-            return Math.Abs(TempL);
+            return Math.Abs(angle);
         }
 
         /// <summary>
@@ -139,12 +139,12 @@ namespace Dravidor.Business
         public static double Radians2PI(this double radians)
         {
             // Same wrapping in radians: -π/2 gives 3π/2.
-            double TempL = radians % PIx2;
+            double angle = radians % PIx2;
 
-            if(TempL < - RADIAN_TOLERANCE)
-                TempL += PIx2;
+            if(angle < - RADIAN_TOLERANCE)
+                angle += PIx2;
 
-            return Math.Abs(TempL);
+            return Math.Abs(angle);
         }
 
         /// <summary>
@@ -154,14 +154,14 @@ namespace Dravidor.Business
         /// <returns></returns>
         public static double Radians1PI(this double radians)
         {
-            double TempL = Radians2PI(radians);
+            double angle = Radians2PI(radians);
 
             // Values above π move to the negative side; exactly π stays π. Example: 3π/2 gives
             // -π/2.
-            if (TempL > RAD180) 
-                TempL -= PIx2;
+            if (angle > RAD180) 
+                angle -= PIx2;
 
-            return TempL;
+            return angle;
         }
         
         
@@ -252,8 +252,7 @@ namespace Dravidor.Business
             // Nudging it 0.1 away from zero stops the truncating cast from giving 2.
             double result = Round(number, 1, RoundMode.Nearest);
             result += result < 0 ? -0.1 : 0.1;
-            int finalResult = (int)result;
-            return finalResult;
+            return (int)result;
         }
 
         /// <param name="num1"></param>
@@ -300,17 +299,17 @@ namespace Dravidor.Business
             // Both angles are wrapped into [0, 2π) before subtracting.
             double num1 = Radians2PI(radians1);
             double num2= Radians2PI(radians2);
-            double num3 = PIx2 - tolerance;
+            double nearFullTurn = PIx2 - tolerance;
 
             // Handles the seam where one angle is near 0 and the other near 2π. The one near 2π is
             // shifted down by 2π, so 2π - 1e-12 and 1e-12 differ by about -2e-12, not about 2π.
             if ((num1 <= tolerance || num2 <= tolerance)
-                && (num1 >= num3 || num2 >= num3))
+                && (num1 >= nearFullTurn || num2 >= nearFullTurn))
             {
-                if (num1 >= num3)
+                if (num1 >= nearFullTurn)
                     num1 -= PIx2;
 
-                if (num2 >= num3)
+                if (num2 >= nearFullTurn)
                     num2 -= PIx2;
             }
             return num1 - num2;

@@ -312,7 +312,7 @@ namespace Dravidor.Business.Geometry
         /// </summary>
         public double DotProductRounded(Vector3D vec)
         {
-            return DotProduct(vec, 1e-10);
+            return DotProduct(vec, GeometryHelper.VECTOR_TOLERANCE);
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Dravidor.Business.Geometry
         public bool IsZeroLength
         {
             // The threshold applies to the length itself, not its square.
-            get { return this.Length < 1e-10; }
+            get { return this.Length < GeometryHelper.VECTOR_TOLERANCE; }
         }
 
         /// <summary>
@@ -442,7 +442,7 @@ namespace Dravidor.Business.Geometry
         {
             // Ranges from -π/2 to π/2 and is negative when the vector points against the normal.
             // Example: (1,0,1) with normal Z gives π/2 - π/4 = π/4.
-            return (Math.PI / 2.0) - AngleTo(normal);
+            return GeometryHelper.RAD90 - AngleTo(normal);
         }
 
         /// <summary>
@@ -450,15 +450,15 @@ namespace Dravidor.Business.Geometry
         /// </summary>
         public VectorDirection VectorCompare(Vector3D vec)
         {
-            double angle = CosineTo(vec);
+            double cosine = CosineTo(vec);
             // The value tested is the cosine from CosineTo. |cos| of at least 1 - 1e-10 counts as
             // parallel, which allows about 1.4e-5 radians of deviation. A zero-length operand
             // gives cosine 0, so it always compares as Different.
-            if (Math.Abs(angle) < 0.9999999999)
+            if (Math.Abs(cosine) < 0.9999999999)
             {
                 return VectorDirection.Different;
             }
-            else if (angle < 0)
+            else if (cosine < 0)
             {
                 return VectorDirection.Opposite;
             }
@@ -730,7 +730,7 @@ namespace Dravidor.Business.Geometry
         /// </summary>
         public bool IsEqualTo(Vector3D vec)
         {
-            return IsEqualTo(vec, 1e-10);
+            return IsEqualTo(vec, GeometryHelper.VECTOR_TOLERANCE);
         }
 
         /// <summary>
