@@ -33,7 +33,7 @@ namespace Dravidor.Business
             // keep colons out of the file name.
             String now = DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss");
             // The name must end with EXTENSION so that PurgeBefore finds the file.
-            String fileName = Path.Combine(folder, now + " Exception.txt");
+            String fileName = Path.Combine(folder, now + " " + EXTENSION);
             return fileName;
         }
 

@@ -413,9 +413,9 @@ namespace Dravidor.Business
             {
                 // A SortableBindingListBase source resolves the property name itself. Other
                 // bindable sources need the descriptor looked up here.
-                var lbl = m_bindingList as SortableBindingListBase<T>;
-                if(lbl != null)
-                    lbl.ApplySort(propertyName, direction);
+                var sortableList = m_bindingList as SortableBindingListBase<T>;
+                if(sortableList != null)
+                    sortableList.ApplySort(propertyName, direction);
                 else
                 {
                     PropertyDescriptor prop = GetPropertyDescriptor(propertyName);
@@ -921,7 +921,7 @@ namespace Dravidor.Business
             {
                 // "FirstName|LastName" filters on both properties. Names matching no property are
                 // ignored; if none match, the array is empty and whole items are filtered.
-                string[] pNames = propertyName.Split('|');
+                string[] pNames = propertyName.Split(SortableBindingList.SEPARATOR);
                 
                 foreach (PropertyDescriptor prop in
                     TypeDescriptor.GetProperties(typeof(T)))
