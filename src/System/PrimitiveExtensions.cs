@@ -143,7 +143,7 @@ namespace System
 		/// <returns></returns>
 		public static string ToYesOrNo(this bool value)
 		{
-			return value ? global::Dravidor.Business.StringsBiz.Yes : global::Dravidor.Business.StringsBiz.No;
+			return value ? StringsBiz.Yes : StringsBiz.No;
 		}
 
 		#endregion
@@ -355,9 +355,9 @@ namespace System
 			// Only today and yesterday get a word; every other date, including future ones, falls
 			// back to the short date.
 			if (dateOnly == today)
-				left = global::Dravidor.Business.StringsBiz.Today;
+				left = StringsBiz.Today;
 			else if (dateOnly == yesterday)
-				left = global::Dravidor.Business.StringsBiz.Yesterday;
+				left = StringsBiz.Yesterday;
 
 			if (useLowerCase)
 				left = left.ToLower();

@@ -144,8 +144,7 @@ namespace System
 			bool lastWasWhiteSpace = false;
 			foreach (char c in value)
 			{
-				var currentChar = c;
-				if (char.IsWhiteSpace(currentChar))
+				if (char.IsWhiteSpace(c))
 				{
 					if (lastWasWhiteSpace)
 					{
@@ -157,7 +156,7 @@ namespace System
 				{
 					lastWasWhiteSpace = false;
 				}
-				builder.Append(currentChar);
+				builder.Append(c);
 			}
 			return builder.ToString();
 		}

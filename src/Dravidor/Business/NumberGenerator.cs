@@ -138,7 +138,7 @@ namespace Dravidor.Business
 					c = IncrementChar(c, lettersToOmit);
 				}
 
-				if (!contains) return nextNumber.ToString();
+				if (!contains) return nextNumber;
 			}
 
 
