@@ -211,32 +211,30 @@ namespace Dravidor.Business
 			PropertyInfo propertyInfo = GetProperty(collection, propertyName);
 			if (propertyInfo == null) return;
 
-			SortedDictionary<C, int> mySortedDictionary = new SortedDictionary<C, int>();
+			SortedDictionary<C, int> counts = new SortedDictionary<C, int>();
 			
 			int numNull = 0;
 			foreach (object item in collection)
 			{
 				object value = propertyInfo.GetValue(item, null);
-				C value1 = ToSelectableValue(value);
+				C selectableValue = ToSelectableValue(value);
 				// For a value type C, default(C) is not null, so nothing is counted as null and
 				// unmapped values appear as a 0 entry.
-				if (value1 == null) { ++numNull; continue; }
+				if (selectableValue == null) { ++numNull; continue; }
 
 				int count = 0;
 				// Duplicates are merged, and their number becomes the item's Count; the keys come
 				// out in sorted order.
-				if (!mySortedDictionary.TryGetValue(value1, out count)) mySortedDictionary.Add(value1, 1);
-				else mySortedDictionary[value1] = ++count;
+				if (!counts.TryGetValue(selectableValue, out count)) counts.Add(selectableValue, 1);
+				else counts[selectableValue] = ++count;
 			}
 
 			// All null values become a single entry placed first, holding their count; every added
 			// entry starts selected.
 			if (numNull > 0) Add(default(C), numNull, true, formatString);
-			foreach (KeyValuePair<C, int> pair in mySortedDictionary)
+			foreach (KeyValuePair<C, int> pair in counts)
 			{
-				C key = pair.Key;
-				int value = pair.Value;
-				Add(key, value, true, formatString);
+				Add(pair.Key, pair.Value, true, formatString);
 			}
 		}
 

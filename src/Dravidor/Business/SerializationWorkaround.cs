@@ -31,7 +31,7 @@ namespace Dravidor.Business
                 if (s_recurs.Contains(sourceName)) return null;
                 s_recurs.Add(sourceName);
             }
-            Assembly MyAssembly, objExecutingAssemblies;
+            Assembly assembly, executingAssembly;
 
             Assembly[] referencedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
 
@@ -47,9 +47,9 @@ namespace Dravidor.Business
                 }
             }
 
-            MyAssembly = null;
-            objExecutingAssemblies = Assembly.GetExecutingAssembly();
-            String mainPath = System.IO.Path.GetDirectoryName(objExecutingAssemblies.Location);
+            assembly = null;
+            executingAssembly = Assembly.GetExecutingAssembly();
+            String mainPath = System.IO.Path.GetDirectoryName(executingAssembly.Location);
 
             String[] vals = args.Name.Split(',');
             String name = vals[0];
@@ -72,8 +72,8 @@ namespace Dravidor.Business
 
             try
             {
-                if (System.IO.File.Exists(path)) MyAssembly = Assembly.LoadFrom(path);
-                else MyAssembly = Assembly.Load(sourceName);
+                if (System.IO.File.Exists(path)) assembly = Assembly.LoadFrom(path);
+                else assembly = Assembly.Load(sourceName);
             }
             catch
             {
@@ -84,7 +84,7 @@ namespace Dravidor.Business
             // On this path the name is removed, so a later request for it is tried again.
             lock (s_recurs) s_recurs.Remove(args.Name);
 
-            return MyAssembly;
+            return assembly;
         }
 
         #endregion // Init - The notorious WorkaroundForHbmXmlAssembly code needed for NHibernate
